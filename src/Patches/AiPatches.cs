@@ -167,7 +167,7 @@ namespace UngodlyStreetsOfRogueAI.Patches
             // Needs BOTH the gang sub-flag and the response setting.
             if (!S.GangCoordination.V) return;
             // Both checks sit outside the try, so they run every call before any reflection work.
-            if (S.GroupResponseSetting.V == GroupResponseMode.Off) return;
+            if (S.GroupResponseSetting.V == GroupResponse.EveryoneForThemselves) return;
             try
             {
                 var self = SelfOf(__instance);
