@@ -36,6 +36,14 @@ public abstract class Host : IDisposable
         Street.Load(Gc, "Normal");
     }
 
+    /// <summary>An empty level of the game, loaded as a normal level.</summary>
+    protected GameController NewLevel()
+    {
+        Gc = new GameObject("GameController").AddComponent<GameController>();
+        Street.Load(Gc, "Normal");
+        return Gc;
+    }
+
     protected void Stop() { UnityEngine.Object.Destroy(Loader); }
 
     protected static void Frames(int n, float dt = 1f / 60f) { for (int i = 0; i < n; i++) Engine.Frame(dt); }

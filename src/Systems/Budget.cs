@@ -12,6 +12,7 @@ namespace UngodlyStreetsOfRogueAI.Systems
         private static int _pathsThisCycle = 0;
         private static float _smoothedFrameMs = 16f;
         private static float _scale = 1f;
+        private static float _adaptive = 1f;    // the frame-rate part of the scale, before the profile
         public static float Scale { get { return _scale; } }
         public static float SmoothedFrameMs { get { return _smoothedFrameMs; } }
         public static int LosChecksThisFrame { get { return _losThisFrame; } }
@@ -31,11 +32,11 @@ namespace UngodlyStreetsOfRogueAI.Systems
             float want = _smoothedFrameMs <= target ? 1f : Mathf.Clamp(target / _smoothedFrameMs, 0.25f, 1f);
             // Throttling kicks in at 0.15 per frame but recovers at only 0.03, so the scale
             // doesn't swing back and forth.
-            float rate = want < _scale ? 0.15f : 0.03f;
-            _scale = Mathf.Lerp(_scale, want, rate);
+            float rate = want < _adaptive ? 0.15f : 0.03f;
+            _adaptive = Mathf.Clamp(Mathf.Lerp(_adaptive, want, rate), 0.25f, 1f);
             // The profile multiplier goes on after the clamp, so Aggressive can take the scale as
             // low as 0.25 × 0.55.
-            _scale = Mathf.Clamp(_scale, 0.25f, 1f) * ProfileScale();
+            _scale = _adaptive * ProfileScale();
         }
         public static void BeginCycle() { _pathsThisCycle = 0; }
         private static float ProfileScale()
@@ -89,6 +90,6 @@ namespace UngodlyStreetsOfRogueAI.Systems
             catch { }
             return Mathf.Clamp(mult * _scale, 0.05f, 1f);
         }
-        public static void Clear() { _frame = -1; _losThisFrame = 0; _pathsThisCycle = 0; _smoothedFrameMs = 16f; _scale = 1f; }
+        public static void Clear() { _frame = -1; _losThisFrame = 0; _pathsThisCycle = 0; _smoothedFrameMs = 16f; _scale = 1f; _adaptive = 1f; }
     }
 }

@@ -140,20 +140,24 @@ namespace UngodlyStreetsOfRogueAI.Systems
             catch { return false; }
         }
 
+        /// <summary>The cone changed for the check in progress, or -1 when it was left alone.</summary>
+        private static float _priorCone = -1f;
+
         /// <summary>
-        /// The caller must pass the returned range to RestoreAfterCheck; the changed cone is not
-        /// restored there.
+        /// The caller must pass the returned range to RestoreAfterCheck, which also puts the
+        /// changed cone back.
         /// </summary>
         public static float ApplyForCheck(Agent observer, Agent target)
         {
             float prior = observer.LOSRange;
             if (!S.PerceptionEnabled.V) return prior;
-            // When the budget is used up, the game's own range is left in place for this check.
-            if (!Budget.TakeLosCheck()) return prior;
             float priorCone = observer.LOSCone;
             observer.LOSRange = EffectiveSightRange(observer, target);
             if (Mathf.Abs(S.SightConeScale.V - 1f) > 0.001f)
+            {
+                _priorCone = priorCone;
                 observer.LOSCone = Mathf.Clamp(priorCone * S.SightConeScale.V, 5f, 360f);
+            }
             SightModifications++;
             return prior;
         }
@@ -162,6 +166,7 @@ namespace UngodlyStreetsOfRogueAI.Systems
         {
             if (observer == null) return;
             observer.LOSRange = priorRange;
+            if (_priorCone >= 0f) { observer.LOSCone = _priorCone; _priorCone = -1f; }
         }
 
         public static void ApplyHearing(Agent a)
