@@ -126,7 +126,7 @@ namespace UnityEngine
             o.destroyed = true;
         }
 
-        /// <summary>Destroys every live object and starts time, input and the GUI afresh.</summary>
+        /// <summary>Destroys every live object and starts input and the GUI afresh; time runs on, as in one process.</summary>
         public static void Reset()
         {
             foreach (MonoBehaviour mb in _live.ToArray()) Destroy(mb.gameObject);
@@ -153,7 +153,7 @@ namespace UnityEngine
             frameCount++;
         }
 
-        internal static void Reset() { time = 0f; deltaTime = 0f; unscaledDeltaTime = 0f; frameCount = 0; timeScale = 1f; }
+        internal static void Reset() { timeScale = 1f; }
     }
 
     public static class Input

@@ -20,6 +20,7 @@ public abstract class Host : IDisposable
     protected Host()
     {
         Engine.Reset();
+        Frames(1, 3.1f);    // past the longest think-cycle wait a previous test left behind
         Paths.ConfigPath = Dir;
         Console.SetOut(Log);
     }
