@@ -163,10 +163,11 @@ namespace UngodlyStreetsOfRogueAI
 
             try
             {
+                bool capturing = ConfigWindow.IsCapturingKey;
                 ConfigWindow.HandleKeyCapture();
                 // While a hotkey is being rebound, the key press is consumed by the capture, so it
                 // does not also toggle the panel.
-                if (!ConfigWindow.IsCapturingKey
+                if (!capturing
                     && Input.GetKeyDown(S.GuiHotkey.V)
                     && !HotkeyGuard.AnotherPanelIsOpen())
                 {
