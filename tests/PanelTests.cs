@@ -146,6 +146,9 @@ public class PanelTests : Host
         GUI.Type(1, "PauseWhileOpen");                  // a key
         Frames(1);
         Assert.True(Shows("Search results (1)") && Shows("Pause while the panel is open"));
+        GUI.Type(1, "PANEL HOTKEY");                    // a label, in any case
+        Frames(1);
+        Assert.True(Shows("Search results (1)") && Shows("Panel hotkey"));
         Click("Clear");
 
         Click("Targeting");
