@@ -27,6 +27,9 @@ public static class Program
             if (!Run(gc, parts[0], arg)) Console.WriteLine(Usage);
         }
         UnityEngine.Object.Destroy(loader);
+        Console.WriteLine("Plug-in destroyed: " + HarmonyLib.Harmony.GetAllPatchedMethods().Count(m => HarmonyLib.Harmony.GetPatchInfo(m).Owners.Count > 0)
+            + " hooks left, time scale "
+            + Time.timeScale + ", cursor " + (Cursor.visible ? "visible" : "hidden") + ".");
     }
 
     static bool Run(GameController gc, string command, string arg)
