@@ -178,6 +178,14 @@ public class PanelTests : Host
         GUI.Type(4, "99");
         Frames(1);
         Assert.Equal(3f, S.SkillAccuracy.V);
+        GUI.Type(4, "");
+        Frames(2);
+        foreach (char key in "0.25")                    // a key at a time, onto what the field shows
+        {
+            GUI.Type(4, GUI.Drawn.First(c => c.Kind == "field" && c.Text == "4").Value + key);
+            Frames(2);
+        }
+        Assert.Equal(0.25f, S.SkillAccuracy.V);
     }
 
     [Fact]

@@ -63,6 +63,19 @@ namespace UngodlyStreetsOfRogueAI.Gui
         static readonly Dictionary<Tab, List<IOpt>> _byTab = new Dictionary<Tab, List<IOpt>>();
 
         /// <summary>
+        /// Text typed into a number field, with the value it gave. The field shows this text for as
+        /// long as the slider still gives that value, so a part-typed number such as "0." or a
+        /// first digit below the minimum is not rewritten before the rest is typed.
+        /// </summary>
+        static readonly Dictionary<IOpt, KeyValuePair<string, object>> _typed = new Dictionary<IOpt, KeyValuePair<string, object>>();
+
+        static string TypedText(IOpt o, object value, string formatted)
+        {
+            KeyValuePair<string, object> t;
+            return _typed.TryGetValue(o, out t) && t.Value.Equals(value) ? t.Key : formatted;
+        }
+
+        /// <summary>
         /// This points the group row at whichever group holds the current tab. If the tab is in no
         /// group, _group is left as it was, and DrawTabBar clamps it when it reads it.
         /// </summary>
@@ -104,6 +117,7 @@ namespace UngodlyStreetsOfRogueAI.Gui
             }
 
             IsOpen = true;
+            _typed.Clear();
             // The index is built once, on the first open. Settings added to S.All later only
             // appear after BuildIndex is called again.
             if (_byTab.Count == 0) BuildIndex();
@@ -579,10 +593,12 @@ namespace UngodlyStreetsOfRogueAI.Gui
                 // matches what the text field can show.
                 nf = Mathf.Round(nf * 1000f) / 1000f;
                 GUILayout.Space(6);
-                var txt = GUILayout.TextField(nf.ToString("0.###"), GUILayout.Width(74), GUILayout.Height(20));
+                string shown = TypedText(o, nf, nf.ToString("0.###"));
+                var txt = GUILayout.TextField(shown, GUILayout.Width(74), GUILayout.Height(20));
                 // Typed text wins over the slider but is clamped to the same range. Text that will
                 // not parse is ignored, and the slider value is kept.
                 if (float.TryParse(txt, out float parsed)) nf = Mathf.Clamp(parsed, min, max);
+                if (txt != shown) _typed[o] = new KeyValuePair<string, object>(txt, nf);
                 // A write happens only when the change is more than 0.0001. Float rounding noise
                 // therefore never marks a setting as changed.
                 if (Mathf.Abs(nf - f) > 0.0001f) o.BoxedValue = nf;
@@ -600,8 +616,10 @@ namespace UngodlyStreetsOfRogueAI.Gui
                 // number.
                 int ni = Mathf.RoundToInt(GUILayout.HorizontalSlider(i, min, max, GUILayout.MinWidth(220)));
                 GUILayout.Space(6);
-                var txt = GUILayout.TextField(ni.ToString(), GUILayout.Width(74), GUILayout.Height(20));
+                string shown = TypedText(o, ni, ni.ToString());
+                var txt = GUILayout.TextField(shown, GUILayout.Width(74), GUILayout.Height(20));
                 if (int.TryParse(txt, out int parsed)) ni = Mathf.Clamp(parsed, min, max);
+                if (txt != shown) _typed[o] = new KeyValuePair<string, object>(txt, ni);
                 if (ni != i) o.BoxedValue = ni;
                 GUILayout.Space(4);
                 GUI.color = Skin.TextDim;
