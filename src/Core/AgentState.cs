@@ -125,6 +125,7 @@ namespace UngodlyStreetsOfRogueAI.Core
         public int CachedLosChecks;
         public float CachedThreatScore;
         public float CachedThreatTime;
+        public int CachedThreatSubjectId = -1;
 
         /// <summary>
         /// This restores every field to the same value as its declaration initializer. Any new
@@ -205,6 +206,7 @@ namespace UngodlyStreetsOfRogueAI.Core
             CachedLosChecks = 0;
             CachedThreatScore = 0f;
             CachedThreatTime = 0f;
+            CachedThreatSubjectId = -1;
         }
     }
 }

@@ -223,12 +223,14 @@ namespace UngodlyStreetsOfRogueAI.Systems
             float now = Time.time;
             // One cycle is assumed to take 0.1 seconds.
             float life = Cfg.S.CacheLifetimeCycles.V * 0.1f;
-            // The cache is per observer, not per subject, so within its lifetime a different
-            // subject gets the old score. A time of 0 means the cache is empty.
-            if (st.CachedThreatTime > 0f && now - st.CachedThreatTime < life)
+            int subjectId = subject != null ? subject.agentID : -1;
+            // The cache holds one subject per observer; a different subject is scored afresh. A
+            // time of 0 means the cache is empty.
+            if (st.CachedThreatTime > 0f && now - st.CachedThreatTime < life && st.CachedThreatSubjectId == subjectId)
                 return st.CachedThreatScore;
             st.CachedThreatScore = Score(st.Agent, subject);
             st.CachedThreatTime = now;
+            st.CachedThreatSubjectId = subjectId;
             return st.CachedThreatScore;
         }
     }
