@@ -132,6 +132,13 @@ namespace UngodlyStreetsOfRogueAI.Gui
         /// </summary>
         private static void Build()
         {
+            // A rebuild first frees what the last build made, as HideAndDontSave keeps it from
+            // ever being unloaded, and drops the derived styles cloned from it.
+            foreach (Object old in new Object[] { _skin, _window, _header, _panel, _row, _rowAlt, _button, _buttonHover,
+                _buttonActive, _field, _slider, _thumb, _accent, _accentDim, _good, _bad, _warn, _badge })
+                if (old) Object.Destroy(old);
+            InvalidateStyles();
+
             _window       = Solid(CWindow);
             _header       = Solid(CHeader);
             _panel        = Solid(CPanel);
