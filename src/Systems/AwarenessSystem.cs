@@ -67,7 +67,7 @@ namespace UngodlyStreetsOfRogueAI.Systems
             else if (st.Suspicion >= S.SuspiciousThreshold.V)
             { st.Alerted = false; SuspiciousCount++; }
             else
-            { st.Alerted = false; if (wasAlert) st.HasSuspiciousPosition = false; }
+            { st.Alerted = false; if (wasAlert || st.AlertedAtTime > 0f) st.HasSuspiciousPosition = false; }
             // A relayed alert waits until its staggered arrival time, then raises suspicion just
             // past the suspicious threshold but not to alert, so responders investigate instead of
             // alerting in a chain.
