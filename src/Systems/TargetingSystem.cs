@@ -88,9 +88,9 @@ namespace UngodlyStreetsOfRogueAI.Systems
 
             float now = Time.time;
             Agent existing = st.CurrentTarget;
-            // Clearing the id here keeps a dead incumbent from being favoured by the FirstDetected
-            // policy in ScoreCandidate.
-            if (!Util.Alive(existing)) { existing = null; st.CurrentTargetId = -1; }
+            // Clearing the target and its id here keeps a dead incumbent from being kept or
+            // favoured by the FirstDetected policy in ScoreCandidate.
+            if (!Util.Alive(existing)) { existing = null; st.CurrentTarget = null; st.CurrentTargetId = -1; }
 
             Agent best = null;
             // Starting at 0 works because ScoreCandidate never returns less than 0.0001, so any
