@@ -63,7 +63,7 @@ namespace UngodlyStreetsOfRogueAI.Systems
                 // Networked player avatars: movement/fire sync is fragile, keep hands off.
                 if (a.isPlayer > 0 && !a.outOfControl)
                 {
-                    if (S.SkipRemotePlayers.V && !a.localPlayer) return false;
+                    if (S.SkipRemotePlayers.V) return false;
                     if (!a.localPlayer) return false;
                 }
 
