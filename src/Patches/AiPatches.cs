@@ -32,7 +32,7 @@ namespace UngodlyStreetsOfRogueAI.Patches
             Failed = 0;
             Failures.Clear();
 
-            // MASTER pass: hook what exists, skip what doesn't, and NEVER take the mod down.
+            // Hook what exists, skip what doesn't, and NEVER take the mod down.
             Patch(h, typeof(Relationships), "AssessBattle", null, nameof(AssessBattle_Post), "battle desirability");
             Patch(h, typeof(Relationships), "AssessFlee", null, nameof(AssessFlee_Post), "flee desirability");
             Patch(h, typeof(Relationships), "GetTeamSize", null, nameof(GetTeamSize_Post), "team size");
@@ -127,7 +127,7 @@ namespace UngodlyStreetsOfRogueAI.Patches
         }
 
         // ---------------------------------------------------------------------
-        // LAYER G - BEHAVIOUR
+        // BEHAVIOUR
         // ---------------------------------------------------------------------
         public static void AssessBattle_Post(Relationships __instance, Agent otherAgent, ref float __result)
         {
@@ -194,7 +194,7 @@ namespace UngodlyStreetsOfRogueAI.Patches
         }
 
         // ---------------------------------------------------------------------
-        // LAYER A - PERCEPTION  (Pre returns state to the Post, so it is always restored)
+        // PERCEPTION  (Pre returns state to the Post, so it is always restored)
         // ---------------------------------------------------------------------
         public static void HasLOSAgent_Pre(Movement __instance, Agent otherAgent, out float __state)
         {
@@ -230,7 +230,7 @@ namespace UngodlyStreetsOfRogueAI.Patches
         }
 
         // ---------------------------------------------------------------------
-        // LAYER E - GUNPLAY CADENCE
+        // GUNPLAY CADENCE
         // ---------------------------------------------------------------------
         /// <summary>
         /// THE single firing authority. Return false to hold fire; true lets the game shoot.
