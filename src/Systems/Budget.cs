@@ -70,7 +70,7 @@ namespace UngodlyStreetsOfRogueAI.Systems
             float mult = 1f;
             try
             {
-                if (!((PlayfieldObject)a).onCamera) mult *= Mathf.Clamp(S.OffscreenThrottle.V, 0.05f, 1f);
+                if (!a.onCamera) mult *= Mathf.Clamp(S.OffscreenThrottle.V, 0.05f, 1f);
                 GameController gc = GameRefs.GC;
                 if (gc != null && gc.playerAgent != null)
                 {
