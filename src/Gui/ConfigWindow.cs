@@ -224,7 +224,7 @@ namespace UngodlyStreetsOfRogueAI.Gui
 
             // GUI.Window returns the rect after any drag. It is written back into _rect so the
             // move carries over to the next frame and through the clamps above.
-            _rect = GUI.Window(WIN_ID, _rect, DrawWindow, "UNGODLY STREETS OF ROGUE AI  v1.0.0");
+            _rect = GUI.Window(WIN_ID, _rect, DrawWindow, "UNGODLY STREETS OF ROGUE AI  v" + Plugin.Version);
             // The matrix and skin are restored after drawing, so other IMGUI code drawn later in
             // the same OnGUI pass is not scaled or restyled.
             GUI.matrix = prevMat;
