@@ -465,10 +465,10 @@ namespace UngodlyStreetsOfRogueAI.Gui
             GUILayout.Label("Search", Skin.Mono, GUILayout.Width(52));
             // A null search string is replaced with an empty one, so the TextField is never handed
             // null.
-            var fix = GUILayout.TextField(_search ?? "", GUILayout.Width(320), GUILayout.Height(22));
+            var search = GUILayout.TextField(_search ?? "", GUILayout.Width(320), GUILayout.Height(22));
             // The scroll position is reset only when the text actually changes, not on every frame
             // the field is drawn.
-            if (fix != _search) { _search = fix; _scroll = Vector2.zero; }
+            if (search != _search) { _search = search; _scroll = Vector2.zero; }
             if (!string.IsNullOrEmpty(_search) && GUILayout.Button("Clear", GUILayout.Width(64), GUILayout.Height(22)))
             { _search = ""; SyncGroupToTab(); }
             GUILayout.FlexibleSpace();
