@@ -37,8 +37,7 @@ namespace UngodlyStreetsOfRogueAI.Systems
             try
             {
                 if (a.relationships == null) return false;
-                relStatus code = a.relationships.GetRelCode(b);
-                switch (code)
+                switch (a.relationships.GetRelCode(b))
                 {
                     case relStatus.Own: return true;
                     case relStatus.Friend: return true;
@@ -90,8 +89,7 @@ namespace UngodlyStreetsOfRogueAI.Systems
             try
             {
                 if (a.relationships == null) return 0f;
-                relStatus code = a.relationships.GetRelCode(b);
-                switch (code)
+                switch (a.relationships.GetRelCode(b))
                 {
                     case relStatus.Own: return 1.0f * S.FactionLoyalty.V;
                     case relStatus.Friend: return 0.85f * S.FactionLoyalty.V;
@@ -130,8 +128,7 @@ namespace UngodlyStreetsOfRogueAI.Systems
         public static bool AlertReaches(Agent caller, Agent listener)
         {
             if (caller == null || listener == null) return false;
-            GroupResponse mode = S.GroupResponseSetting.V;
-            switch (mode)
+            switch (S.GroupResponseSetting.V)
             {
                 case GroupResponse.EveryoneForThemselves: return false;
                 case GroupResponse.NearbyOnly: return AreAllied(caller, listener);
